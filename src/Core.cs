@@ -37,8 +37,7 @@ namespace CustomCharting
             return ProcessRenkoMedian(true, renkoSize, retrace, OLHCV, pOLHCV, mOLHCV, cOLHCV, newbar);
         }
 
-        // Bars are Open, Low, High, Close, Volume. Feeds the history bar's prices to c, moving
-        // each completed bar into p and p into m; returns how many bars completed.
+        // Feeds the bar's prices to c; a completed bar goes to p, p to m. Returns the bars completed.
         private int ProcessRenkoMedian(bool previous, double size, double retrace, double[] b, double[] p, double[] m, double[] c, int newbar)
         {
             if (size <= 0 || retrace >= 1) return -1;

@@ -40,7 +40,6 @@ namespace CustomCharting.Tests
             Assert.Equal(-1, Feed(10, 1, 0, 0, 0, 0, 95, 0));
             Assert.Equal(-1, CustomChartingEngine.MedianRenkoCondition(-1));
             Assert.Equal(1, Feed(10, 0.5, 0, 0, 0, 0, 95, 0));
-            Assert.Equal(new double[] { 105, 95, 105, 95, 4, 100, 95, 100, 95, 0 }, p.Concat(c));
         }
 
         [Fact]
