@@ -35,7 +35,7 @@ namespace CustomCharting.Tests
             Assert.Equal(bars, Feed(10, 0.5, 1, 120, 100, 121, 101, 4));
             Assert.Equal(2, CustomChartingEngine.MedianRenkoCondition(bars));
             Assert.Equal(new double[] { 115, 105, mHigh, 105, mVolume, 110, 100, 110, 100, 0, 105, 100, 105, 101, 4 }, m.Concat(p).Concat(c));
-            // Bad sizes change nothing; an updated bar feeds its Close only.
+            // Bad sizes return -1; an updated bar feeds its Close only.
             Assert.Equal(-1, Feed(0, 0.5, 0, 0, 0, 0, 95, 0));
             Assert.Equal(-1, Feed(10, 1, 0, 0, 0, 0, 95, 0));
             Assert.Equal(-1, CustomChartingEngine.MedianRenkoCondition(-1));
