@@ -81,13 +81,12 @@ namespace SOLLEVAN
         }
 
         /// <summary>
-        /// Every array's SizeParamIndex is 1, so all four are marshalled with s1 elements; s2, s3
-        /// and s4 do not size anything.
+        /// Each array is marshalled with the size that follows it: s1, s2, s3 or s4 elements.
         /// </summary>
         public static int ProcessHistoryBar4SymetricalRenkoMedian([In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] OLHCV, int s1,
-                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] pOLHCV, int s2,
-                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] mOLHCV, int s3,
-                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] cOLHCV, int s4, double renkoSize, double retrace, int newbar)
+                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 3)] double[] pOLHCV, int s2,
+                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 5)] double[] mOLHCV, int s3,
+                                                        [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 7)] double[] cOLHCV, int s4, double renkoSize, double retrace, int newbar)
         {
             if (core == null) return -1;
             return core.ProcessHistoryBar4SymetricalRenkoMedian(renkoSize, retrace, ref OLHCV, ref pOLHCV, ref mOLHCV, ref cOLHCV, newbar);
@@ -99,9 +98,9 @@ namespace SOLLEVAN
         /// to the caller.
         /// </summary>
         public static int ProcessHistoryBar4PreviousRenkoMedian([In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] OLHCV, int s1,
-                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] pOLHCV, int s2,
-                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] mOLHCV, int s3,
-                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] double[] cOLHCV, int s4, double renkoSize, double retrace, int newbar)
+                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 3)] double[] pOLHCV, int s2,
+                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 5)] double[] mOLHCV, int s3,
+                                                [In, Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 7)] double[] cOLHCV, int s4, double renkoSize, double retrace, int newbar)
         {
             if (core == null) return -1;
             return core.ProcessHistoryBar4PreviousRenkoMedian(renkoSize, retrace, ref OLHCV, ref pOLHCV, ref mOLHCV, ref cOLHCV, newbar);
