@@ -22,9 +22,9 @@ namespace CustomCharting
         }
 
         // Bar times always rise.
-        public uint UpdateTx32(uint a, uint b)
+        public uint UpdateTx32(uint lastTime, uint barTime)
         {
-            return b > a ? b : a + 1;
+            return barTime > lastTime ? barTime : lastTime + 1;
         }
 
         public int ProcessHistoryBar4SymetricalRenkoMedian(double renkoSize, double retrace, ref double[] OLHCV, ref double[] pOLHCV, ref double[] mOLHCV, ref double[] cOLHCV, int newbar)

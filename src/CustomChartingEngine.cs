@@ -51,11 +51,11 @@ namespace SOLLEVAN
             return DLL_VER;
         }
 
-        public static uint UpdateT(uint a, uint b)
+        public static uint UpdateT(uint lastTime, uint barTime)
         {
             // Returns 0 rather than -1 when there is no engine.
             if (core == null) return (0);
-            return core.UpdateTx32(a, b);
+            return core.UpdateTx32(lastTime, barTime);
         }
 
         // this does not fail if no initialization, does not need it.
